@@ -247,6 +247,7 @@ namespace MortgageCalculatorPro
             AppPageData.AddControlValue("Afford", txtTaxes.Name, txtTaxes.Text);
             AppPageData.AddControlValue("Afford", txtInsurance.Name, txtInsurance.Text);
             AppPageData.AddControlValue("Afford", slidIntRate.Name, slidIntRate.Value.ToString());
+            State["PreservingPageState"] = true;
         }
 
 

@@ -31,7 +31,7 @@ namespace MortgageCalculatorPro
         public static void AddControlValue(string pagename, string controlname, string controlvalue)
         {
             // Remove duplicate entry
-            controlList.ForEach(pc =>
+            new List<PageControl>(controlList).ForEach(pc =>
             {
                 if (pc.PageName.ToUpper().Equals(pagename.ToUpper()) &&
                     pc.ControlName.ToUpper().Equals(controlname.ToUpper()))

@@ -267,6 +267,7 @@ namespace MortgageCalculatorPro
             AppPageData.AddControlValue("Fixed", this.txtExtra.Name, this.txtExtra.Text);
             AppPageData.AddControlValue("Fixed", this.slidIntRate.Name, this.slidIntRate.Value.ToString());
             AppPageData.AddControlValue("Fixed", this.slidTerm.Name, this.slidTerm.Value.ToString());
+            AppPageData.AddControlValue("Fixed", this.txtLoanStart.Name, this.txtLoanStart.Text);
 
             newPageInstance = false;
             State["PreservingPageState"] = true;
