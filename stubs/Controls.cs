@@ -1,7 +1,6 @@
 // Stand-in for Silverlight's controls, shapes, input events and bitmap images: plain state and events, no drawing or layout.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 
 namespace System.Windows.Controls

@@ -1,7 +1,6 @@
 // Stand-in for the user's hands on the phone: the touch screen, keyboard, back key, time passing and switching away,
 // and the screen as text. The example host and the tests drive the app through these calls.
 using System;
-using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;

@@ -40,6 +40,7 @@ namespace MortgageCalculatorPro
 
             // At each adjustment the rate moves, within zero and the cap, and the payment is computed anew on what remains
             int numMonths = Convert.ToInt32(loanTerm) * 12;
+            int firstMonth = Convert.ToInt32(firstAdjust);
             double balance = loanAmount;
             double payment = Payment(balance, intRate, numMonths);
             double maxPayment = payment;
@@ -47,12 +48,12 @@ namespace MortgageCalculatorPro
             txtAdjustedPayment.Text = txtInitialPayment.Text;
             for (int month = 0; month < numMonths; month++)
             {
-                if (month >= firstAdjust && (month - Convert.ToInt32(firstAdjust)) % Convert.ToInt32(adjustPeriod) == 0)
+                if (month >= firstMonth && (month - firstMonth) % Convert.ToInt32(adjustPeriod) == 0)
                 {
                     intRate = Math.Min(Math.Max(intRate + expectedAdjust, 0), rateCap);
                     payment = Payment(balance, intRate, numMonths - month);
                     maxPayment = Math.Max(maxPayment, payment);
-                    if (month == Convert.ToInt32(firstAdjust))
+                    if (month == firstMonth)
                         txtAdjustedPayment.Text = "$" + payment.ToString("N");
                 }
                 balance -= payment - balance * intRate / (100 * 12);
