@@ -114,6 +114,11 @@ namespace MortgageCalculatorPro.Tests
             Hands.Wait(10);
             Assert.Equal(Visibility.Collapsed, Find<UIElement>("myChart").Visibility);
             Assert.Contains("Chart myChart2: Property Tax", Hands.Show());
+
+            Hands.Tap("btnMonthlyVs");
+            Hands.Back();
+            payments = (PaymentOverMortgagePeriod)Hands.Page.Resources["MortgagePayment"];
+            Assert.Equal(new[] { "Property Tax", "Interest", "Principle" }, payments.Select(p => p.Key));
         }
 
         [Fact]
