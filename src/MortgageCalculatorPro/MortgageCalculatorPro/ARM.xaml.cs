@@ -41,6 +41,7 @@ namespace MortgageCalculatorPro
             // At each adjustment the rate moves, within zero and the cap, and the payment is computed anew on what remains
             int numMonths = Convert.ToInt32(loanTerm) * 12;
             int firstMonth = Convert.ToInt32(firstAdjust);
+            int adjustMonths = Convert.ToInt32(adjustPeriod);
             double balance = loanAmount;
             double payment = Payment(balance, intRate, numMonths);
             double maxPayment = payment;
@@ -48,7 +49,7 @@ namespace MortgageCalculatorPro
             txtAdjustedPayment.Text = txtInitialPayment.Text;
             for (int month = 0; month < numMonths; month++)
             {
-                if (month >= firstMonth && (month - firstMonth) % Convert.ToInt32(adjustPeriod) == 0)
+                if (month >= firstMonth && (month - firstMonth) % adjustMonths == 0)
                 {
                     intRate = Math.Min(Math.Max(intRate + expectedAdjust, 0), rateCap);
                     payment = Payment(balance, intRate, numMonths - month);
