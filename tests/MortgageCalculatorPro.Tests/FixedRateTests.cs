@@ -43,6 +43,17 @@ namespace MortgageCalculatorPro.Tests
             Assert.Equal("", Text("txtResult1"));
         }
 
+        [Fact]
+        public void EmptyOrDecimalLoanTermIsAnErrorAndCalculateWaits()
+        {
+            Hands.Type("txtLoanTerm", "");
+            Assert.Equal("Error: Please correct Loan Term value", Text("txtError"));
+            Hands.Type("txtLoanTerm", "15.5");
+            Hands.Tap("btnCal");
+            Assert.Equal("Error: Please correct Loan Term value", Text("txtError"));
+            Assert.Equal("", Text("txtResult"));
+        }
+
         [Theory]
         [InlineData("30", "200000", "0.0")]
         [InlineData("30", "212500", "0.32")]

@@ -31,6 +31,8 @@ namespace MortgageCalculatorPro
 
         private void btnCal_Click(object sender, RoutedEventArgs e)
         {
+            if (txtError.Text.StartsWith("Error"))
+                return;
             double intRate = Convert.ToDouble(txtIntRate.Text) / (100 * 12);
             int numMonths = Convert.ToInt32(txtLoanTerm.Text) * 12;
             double monthlyRealEstateTax = (Convert.ToDouble(txtHomeVal.Text) * (Convert.ToDouble(txtRealEstate.Text) / 100.0)) / 12;
@@ -145,6 +147,15 @@ namespace MortgageCalculatorPro
             catch
             {
                 txtError.Text = "Error: Please correct Extra payment value";
+                return;
+            }
+            try
+            {
+                Convert.ToInt32(txtLoanTerm.Text);
+            }
+            catch
+            {
+                txtError.Text = "Error: Please correct Loan Term value";
                 return;
             }
 
