@@ -94,7 +94,7 @@ namespace MortgageCalculatorPro
 
             txtLoanType.Text = iLoanterm.ToString() + " Years Fixed at " + dIntRate.ToString() +"%";
             txtLoanAmount.Text = "$" + dLoanAmount.ToString("N");
-            txtMontlhyPayment.Text = "$" + MonthlyPayment.ToString("N");
+            txtMonthlyPayment.Text = "$" + MonthlyPayment.ToString("N");
             txtTotalPayment.Text = "$" + (MonthlyPayment * iLoanterm * 12).ToString("N");
  
             double dRemainingBalance = dLoanAmount;

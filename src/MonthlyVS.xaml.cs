@@ -53,7 +53,7 @@ namespace MortgageCalculatorPro
             txtMonthlyPayment.Text = "$" + (MonthlyPayment + dExtraPayment).ToString("N");
             txtBiweeklyPayment.Text = "$" + ((MonthlyPayment + dExtraPayment) / 2).ToString("N");
             txtMonthlyInterest.Text = "$" + dMonthlyInterest.ToString("N");
-            txtMontlhyPayoff.Text = dtStartDate.AddMonths(iMonth).ToString("MMM, yyyy");
+            txtMonthlyPayoff.Text = dtStartDate.AddMonths(iMonth).ToString("MMM, yyyy");
 
             dRemainBalance = dLoanAmount; dTotalPrincipal = 0; dMonthlyInterest = 0; iMonth = 0;
             for (int i = 0; i < iLoanterm * 24; i++)

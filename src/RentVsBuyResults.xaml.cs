@@ -151,7 +151,7 @@ namespace MortgageCalculatorPro
             temp = (" - " + (NumOfYears * HomeAppreciationRate * HomeValue / 100).ToString("N"));
             tbHomeAppreciation.Text = temp.Substring(0, (temp.Length - 3));
             temp = (" + " + ((HomeValue - DownPayment) * 1.5/100).ToString("N"));
-            tbOrignation.Text = temp.Substring(0, (temp.Length - 3));
+            tbOrigination.Text = temp.Substring(0, (temp.Length - 3));
 
             TotalCostHomeAnalysis = TotalPropertyTax + (MortgagePayment * 12 * NumOfYears) + (AnnualHomeMaintenance * NumOfYears)+ (AnnualHomeInsurance * NumOfYears) - (TotalInterest * MarginalTaxBracket / 100) + ((DownPayment * (Math.Pow((1 + SavingsInterestRate / 100), NumOfYears)) - DownPayment)) - ( NumOfYears * HomeAppreciationRate * HomeValue / 100);
             TotalCostHomeAnalysis = TotalCostHomeAnalysis + ((HomeValue - DownPayment) * 1.5 / 100);

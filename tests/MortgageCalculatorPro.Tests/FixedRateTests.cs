@@ -93,7 +93,7 @@ namespace MortgageCalculatorPro.Tests
             Hands.Tap("btnDetails");
             Assert.IsType<Details>(Hands.Page);
             Assert.Equal("30 Years Fixed at 4.5%", Text("txtLoanType"));
-            Assert.Equal("$1,216.04", Text("txtMontlhyPayment"));
+            Assert.Equal("$1,216.04", Text("txtMonthlyPayment"));
             Assert.Equal("$437,776.11", Text("txtTotalPayment"));
             Assert.Equal("$197,776.11", Text("txtTotalInterest"));
             Assert.Equal("Feb, 2057", Text("txtPayOffDate"));
@@ -151,7 +151,7 @@ namespace MortgageCalculatorPro.Tests
             Hands.Tap("btnMonthlyVs");
             Assert.Equal("$608.02", Text("txtBiweeklyPayment"));
             Assert.Equal("$197,776.11", Text("txtMonthlyInterest"));
-            Assert.Equal("Feb, 2057", Text("txtMontlhyPayoff"));
+            Assert.Equal("Feb, 2057", Text("txtMonthlyPayoff"));
             Assert.Equal("$164,164.94", Text("txtBiWeeklyInterest"));
             Assert.Equal("$33,611.16", Text("txtSavings"));
 
