@@ -43,10 +43,10 @@ namespace MortgageCalculatorPro
             int i = 0, j=0; //i = serial, j = month
             for (j = 0; j < iLoanterm * 12; j++)
             {
-                double dMonthlyInteresD = dRemainBalance * dIntRate/1200;
-                double dMonthlyPrincipal = MonthlyPayment - dMonthlyInteresD + dExtraPayment;
+                double dInterestPmt = dRemainBalance * dIntRate/1200;
+                double dMonthlyPrincipal = MonthlyPayment - dInterestPmt + dExtraPayment;
                 if (dMonthlyPrincipal > dRemainBalance) dMonthlyPrincipal = dRemainBalance;
-                dMonthlyInterest = dMonthlyInterest + dMonthlyInteresD;
+                dMonthlyInterest = dMonthlyInterest + dInterestPmt;
                 dTotalPrincipal = dTotalPrincipal + dMonthlyPrincipal;
                 if (i % 12 == 0 && j % 12 ==0)
                 {
@@ -60,11 +60,11 @@ namespace MortgageCalculatorPro
                     i++;
                     if (i % 2 ==0) htmlContent += "<tr bgcolor=#FFFFFF><td><FONT SIZE=\"5\">" + dtStartDate.AddMonths(j).ToString("MMM") + " " +
                          dtStartDate.AddMonths(j).Year.ToString() + "</FONT></td><td><FONT SIZE=\"6\">" + (dRemainBalance + dMonthlyPrincipal).ToString("####0.0") + "</FONT></td>" +
-                     "<td><FONT SIZE=\"6\">" + dMonthlyPrincipal.ToString("####0.0") + "</FONT></td><td><FONT SIZE=\"6\">" + dMonthlyInteresD.ToString("####0.0") + "</FONT></td>" +
+                     "<td><FONT SIZE=\"6\">" + dMonthlyPrincipal.ToString("####0.0") + "</FONT></td><td><FONT SIZE=\"6\">" + dInterestPmt.ToString("####0.0") + "</FONT></td>" +
                      "<td><FONT SIZE=\"6\">" + dTotalPrincipal.ToString("####0.0") + "</FONT></td><td><FONT SIZE=\"6\">" + dMonthlyInterest.ToString("####0.0") + "</FONT></td></tr>";
                     else htmlContent += "<tr bgcolor=#eee8aa><td><FONT SIZE=\"5\">" + dtStartDate.AddMonths(j).ToString("MMM") + " " +
                         dtStartDate.AddMonths(j).Year.ToString() + "</FONT></td><td><FONT SIZE=\"6\">" + (dRemainBalance + dMonthlyPrincipal).ToString("####0.0") + "</FONT></td>" +
-                     "<td><FONT SIZE=\"6\">" + dMonthlyPrincipal.ToString("####0.0") + "</FONT></td><td><FONT SIZE=\"6\">" + dMonthlyInteresD.ToString("####0.0") + "</FONT></td>" +
+                     "<td><FONT SIZE=\"6\">" + dMonthlyPrincipal.ToString("####0.0") + "</FONT></td><td><FONT SIZE=\"6\">" + dInterestPmt.ToString("####0.0") + "</FONT></td>" +
                      "<td><FONT SIZE=\"6\">" + dTotalPrincipal.ToString("####0.0") + "</FONT></td><td><FONT SIZE=\"6\">" + dMonthlyInterest.ToString("####0.0") + "</FONT></td></tr>"; 
                 }
                 if (dRemainBalance <= 0) break; //paid off 

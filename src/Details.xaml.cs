@@ -101,7 +101,7 @@ namespace MortgageCalculatorPro
             double iTotalPrincipal = 0;
             double iTotalInterest = 0;
 
-            double iTotalPrincipalE = 0;
+            double iTotalInterestE = 0;
 
             int iPMIDropped = -1;
 
@@ -176,7 +176,7 @@ namespace MortgageCalculatorPro
                     double iInterestPmt = (dRemainingBalance * dIntRate) / (12 * 100);
                     double iPrincipalPmt  = MonthlyPayment - iInterestPmt + dExtraPayment;
 
-                    iTotalPrincipalE += iInterestPmt;
+                    iTotalInterestE += iInterestPmt;
                     dRemainingBalance -= iPrincipalPmt;
 
                     if (iPMIDropped == -1 & dRemainingBalance < dHouseValue * 0.80)
@@ -196,14 +196,14 @@ namespace MortgageCalculatorPro
                 txtExtra.Text = dExtraPayment.ToString("N");
                 tbPayOffDate.Text = "Early PayOff Date";
                 txtPayOffDate.Text = dtStartDate.AddMonths(iXpayments).ToString("MMM, yyyy");
-                txtIntSavings.Text = (iTotalInterest - iTotalPrincipalE).ToString("N");
-                txtTotalInterest.Text = "$" + (iTotalPrincipalE).ToString("N");
+                txtIntSavings.Text = (iTotalInterest - iTotalInterestE).ToString("N");
+                txtTotalInterest.Text = "$" + (iTotalInterestE).ToString("N");
                 tbTerm.Text = "Total of " + (iXpayments).ToString() + " Payments";
-                txtTotalPayment.Text = "$" + (iTotalPrincipalE + dLoanAmount).ToString("N");
-                txtPercent.Text = (((iTotalPrincipalE) + (iTotalPrincipal))
+                txtTotalPayment.Text = "$" + (iTotalInterestE + dLoanAmount).ToString("N");
+                txtPercent.Text = (((iTotalInterestE) + (iTotalPrincipal))
                                         * 100 / (iTotalPrincipal)).ToString("##0.00") + "%";
 
-                dTotalInterest = iTotalPrincipalE;
+                dTotalInterest = iTotalInterestE;
 
 
                 tbExtra.Visibility = Visibility.Visible;

@@ -40,10 +40,10 @@ namespace MortgageCalculatorPro
             int iMonth = 0;
             for (int i = 0; i < iLoanterm * 12; i++)
             {
-                double dMonthlyInteresD = dRemainBalance * dIntRate / 1200;
-                double dMonthlyPrincipal = MonthlyPayment + dExtraPayment - dMonthlyInteresD;
+                double dInterestPmt = dRemainBalance * dIntRate / 1200;
+                double dMonthlyPrincipal = MonthlyPayment + dExtraPayment - dInterestPmt;
                 if (dMonthlyPrincipal > dRemainBalance) dMonthlyPrincipal = dRemainBalance;
-                dMonthlyInterest = dMonthlyInterest + dMonthlyInteresD;
+                dMonthlyInterest = dMonthlyInterest + dInterestPmt;
                 dTotalPrincipal = dTotalPrincipal + dMonthlyPrincipal;
                 dRemainBalance -= dMonthlyPrincipal;
                 if (dRemainBalance <= 0) break;
@@ -58,10 +58,10 @@ namespace MortgageCalculatorPro
             dRemainBalance = dLoanAmount; dTotalPrincipal = 0; dMonthlyInterest = 0; iMonth = 0;
             for (int i = 0; i < iLoanterm * 24; i++)
             {
-                double dMonthlyInteresD = dRemainBalance * dIntRate / 2400;
-                double dMonthlyPrincipal = (MonthlyPayment + dExtraPayment) / 2 - dMonthlyInteresD + (MonthlyPayment + dExtraPayment) / 24;
+                double dInterestPmt = dRemainBalance * dIntRate / 2400;
+                double dMonthlyPrincipal = (MonthlyPayment + dExtraPayment) / 2 - dInterestPmt + (MonthlyPayment + dExtraPayment) / 24;
                 if (dMonthlyPrincipal > dRemainBalance) dMonthlyPrincipal = dRemainBalance;
-                dMonthlyInterest = dMonthlyInterest + dMonthlyInteresD;
+                dMonthlyInterest = dMonthlyInterest + dInterestPmt;
                 dTotalPrincipal = dTotalPrincipal + dMonthlyPrincipal;
                 dRemainBalance -= dMonthlyPrincipal;
                 if (dRemainBalance <= 0) break;
