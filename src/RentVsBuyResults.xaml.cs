@@ -38,34 +38,34 @@ namespace MortgageCalculatorPro
         }
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
-            string selectedIndex = "";
+            string querystring = "";
             base.OnNavigatedTo(e);
-            if (NavigationContext.QueryString.TryGetValue("Rent", out selectedIndex))
-                Rent = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("RentInsurance", out selectedIndex))
-                MonthlyRenterInsurance = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("RentInflation", out selectedIndex))
-                RentalAppreciationRate = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("HousePrice", out selectedIndex))
-                HomeValue = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("DownPayment", out selectedIndex))
-                DownPayment = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("HomeInsurance", out selectedIndex))
-                AnnualHomeInsurance = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("AnnualMaintenance", out selectedIndex))
-                AnnualHomeMaintenance = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("PropertyTax", out selectedIndex))
-                PropertyTaxRate = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("Houseappreciation", out selectedIndex))
-                HomeAppreciationRate = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("LoanIntRate", out selectedIndex))
-                LoanIntRate = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("NumYears", out selectedIndex))
-                NumOfYears = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("SavingInterest", out selectedIndex))
-                SavingsInterestRate = Convert.ToDouble(selectedIndex);
-            if (NavigationContext.QueryString.TryGetValue("TaxBracket", out selectedIndex))
-                MarginalTaxBracket = Convert.ToDouble(selectedIndex);
+            if (NavigationContext.QueryString.TryGetValue("Rent", out querystring))
+                Rent = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("RentInsurance", out querystring))
+                MonthlyRenterInsurance = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("RentInflation", out querystring))
+                RentalAppreciationRate = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("HousePrice", out querystring))
+                HomeValue = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("DownPayment", out querystring))
+                DownPayment = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("HomeInsurance", out querystring))
+                AnnualHomeInsurance = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("AnnualMaintenance", out querystring))
+                AnnualHomeMaintenance = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("PropertyTax", out querystring))
+                PropertyTaxRate = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("Houseappreciation", out querystring))
+                HomeAppreciationRate = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("LoanIntRate", out querystring))
+                LoanIntRate = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("NumYears", out querystring))
+                NumOfYears = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("SavingInterest", out querystring))
+                SavingsInterestRate = Convert.ToDouble(querystring);
+            if (NavigationContext.QueryString.TryGetValue("TaxBracket", out querystring))
+                MarginalTaxBracket = Convert.ToDouble(querystring);
             
            
             
