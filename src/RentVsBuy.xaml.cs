@@ -51,11 +51,11 @@ namespace MortgageCalculatorPro
 
             try
             {
-                string[] ide = txtRent.Text.Split('.');
-                string variablename = ide[0]; //** variable
-                double result = Convert.ToDouble(variablename);
-                variablename = result.ToString("N");
-                txtRent.Text = variablename.Remove(variablename.Length - 3);
+                string[] parts = txtRent.Text.Split('.');
+                string text = parts[0];
+                double result = Convert.ToDouble(text);
+                text = result.ToString("N");
+                txtRent.Text = text.Remove(text.Length - 3);
             }
             catch
             {
@@ -64,11 +64,11 @@ namespace MortgageCalculatorPro
             }
             try
             {
-                string[] ide = txtRentInsurance.Text.Split('.');
-                string variablename = ide[0]; //** variable
-                double result = Convert.ToDouble(variablename);
-                variablename = result.ToString("N");
-                txtRentInsurance.Text = variablename.Remove(variablename.Length - 3);
+                string[] parts = txtRentInsurance.Text.Split('.');
+                string text = parts[0];
+                double result = Convert.ToDouble(text);
+                text = result.ToString("N");
+                txtRentInsurance.Text = text.Remove(text.Length - 3);
             }
             catch
             {
@@ -95,11 +95,11 @@ namespace MortgageCalculatorPro
             }
             try
             {
-                string[] ide = txtHousePrice.Text.Split('.');
-                string variablename = ide[0]; //** variable
-                double result = Convert.ToDouble(variablename);
-                variablename = result.ToString("N");
-                txtHousePrice.Text = variablename.Remove(variablename.Length - 3);
+                string[] parts = txtHousePrice.Text.Split('.');
+                string text = parts[0];
+                double result = Convert.ToDouble(text);
+                text = result.ToString("N");
+                txtHousePrice.Text = text.Remove(text.Length - 3);
             }
             catch
             {
@@ -108,11 +108,11 @@ namespace MortgageCalculatorPro
             }
             try
             {
-                string[] ide = txtDownPayment.Text.Split('.');
-                string variablename = ide[0]; //** variable
-                double result = Convert.ToDouble(variablename);
-                variablename = result.ToString("N");
-                txtDownPayment.Text = variablename.Remove(variablename.Length - 3);
+                string[] parts = txtDownPayment.Text.Split('.');
+                string text = parts[0];
+                double result = Convert.ToDouble(text);
+                text = result.ToString("N");
+                txtDownPayment.Text = text.Remove(text.Length - 3);
             }
             catch
             {
@@ -121,11 +121,11 @@ namespace MortgageCalculatorPro
             }
             try
             {
-                string[] ide = txtHomeInsurance.Text.Split('.');
-                string variablename = ide[0]; //** variable
-                double result = Convert.ToDouble(variablename);
-                variablename = result.ToString("N");
-                txtHomeInsurance.Text = variablename.Remove(variablename.Length - 3);
+                string[] parts = txtHomeInsurance.Text.Split('.');
+                string text = parts[0];
+                double result = Convert.ToDouble(text);
+                text = result.ToString("N");
+                txtHomeInsurance.Text = text.Remove(text.Length - 3);
             }
             catch
             {
@@ -134,11 +134,11 @@ namespace MortgageCalculatorPro
             }
             try
             {
-                string[] ide = txtAnnualMaintenance.Text.Split('.');
-                string variablename = ide[0]; //** variable
-                double result = Convert.ToDouble(variablename);
-                variablename = result.ToString("N");
-                txtAnnualMaintenance.Text = variablename.Remove(variablename.Length - 3);
+                string[] parts = txtAnnualMaintenance.Text.Split('.');
+                string text = parts[0];
+                double result = Convert.ToDouble(text);
+                text = result.ToString("N");
+                txtAnnualMaintenance.Text = text.Remove(text.Length - 3);
             }
             catch
             {
@@ -166,11 +166,11 @@ namespace MortgageCalculatorPro
 
             try
             {
-                string[] ide = txtNumYears.Text.Split('.');
-                string variablename = ide[0]; //** variable
-                double result = Convert.ToDouble(variablename);
-                variablename = result.ToString("N");
-                txtNumYears.Text = variablename.Remove(variablename.Length - 3);
+                string[] parts = txtNumYears.Text.Split('.');
+                string text = parts[0];
+                double result = Convert.ToDouble(text);
+                text = result.ToString("N");
+                txtNumYears.Text = text.Remove(text.Length - 3);
             }
             catch
             {
