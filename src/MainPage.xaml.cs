@@ -103,9 +103,9 @@ namespace MortgageCalculatorPro
 
         private void imgBottom_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            MarketplaceDetailTask marketTask1 = new MarketplaceDetailTask();
-            marketTask1.ContentIdentifier = AppIdentifier[AdIndex];
-            marketTask1.Show();
+            MarketplaceDetailTask marketTask = new MarketplaceDetailTask();
+            marketTask.ContentIdentifier = AppIdentifier[AdIndex];
+            marketTask.Show();
         }
 
         private void btnRentBuy_Click(object sender, RoutedEventArgs e)
