@@ -26,11 +26,9 @@ namespace MortgageCalculatorPro
         double LoanIntRate = 4.50;
 
  
-        bool newPageInstance;
         public RentVsBuyResults()
         {
             InitializeComponent();
-            newPageInstance = true;
             AdHelper.InitializeAdControl(myADControl);
             
 
@@ -87,9 +85,9 @@ namespace MortgageCalculatorPro
                 totalRentingExpense = totalRentingExpense + (12 * (Rent + Rent * i * (RentalAppreciationRate / 100) + MonthlyRenterInsurance));
             }
 
-            string tempcost1 = ("    " + totalRentingExpense.ToString("N"));
+            string rentalCost = ("    " + totalRentingExpense.ToString("N"));
             
-            tbRentalCost.Text = tempcost1.Substring(0, (tempcost1.Length - 3));
+            tbRentalCost.Text = rentalCost.Substring(0, (rentalCost.Length - 3));
             
             if (HomeValue < DownPayment)
                 DownPayment = HomeValue;
