@@ -16,7 +16,6 @@ namespace MortgageCalculatorPro
         int numMonths;
         double monthlyRealEstateTax;
         double dPMIpayment;
-        DateTime extraPaymentDate = DateTime.Now.AddYears(1000);
         bool newPageInstance;
 
         public FixedRate()
