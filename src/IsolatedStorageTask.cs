@@ -24,9 +24,9 @@ namespace MortgageCalculatorPro
 
                         if (reader.HasAttributes && reader.Name.Equals("PageControl"))
                         {
-                            string pagename = Convert.ToString(reader.GetAttribute("PageName"));
-                            string controlname = Convert.ToString(reader.GetAttribute("ControlName"));
-                            string controlvalue = Convert.ToString(reader.GetAttribute("ControlValue"));
+                            string pagename = reader.GetAttribute("PageName");
+                            string controlname = reader.GetAttribute("ControlName");
+                            string controlvalue = reader.GetAttribute("ControlValue");
 
                             AppPageData.AddControlValue(pagename, controlname, controlvalue);
                         }
