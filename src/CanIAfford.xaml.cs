@@ -186,6 +186,12 @@ namespace MortgageCalculatorPro
                                 * ( (Math.Pow( (1 + iMonthlyInterestRate) , 360) ) - 1) 
                                 / ( iMonthlyInterestRate * Math.Pow( (1 + iMonthlyInterestRate) , 360) );
 
+            if (iMonthlyInterestRate == 0)
+            {
+                iLoanCon = iMortgageCon * 360;
+                iLoanAgg = iMortgageAgg * 360;
+            }
+
             double iHomeCon = iLoanCon + Convert.ToDouble(txtDown.Text);
 
             double iHomeAgg = iLoanAgg + Convert.ToDouble(txtDown.Text);

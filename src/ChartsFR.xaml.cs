@@ -16,12 +16,13 @@ namespace MortgageCalculatorPro
         private DateTime dtStartDate = DateTime.Now.Date;
         private double dIntRate = 5;
         private double MonthlyPayment,dHouseValue,dPMIPayment,dMonthlyTax,dExtraPayment,dTotalInterest,dTotalEstateTax;
+        private DispatcherTimer dt;
 
         public ChartsFR()
         {
             InitializeComponent();
             AdHelper.InitializeAdControl(myADControl);
-            DispatcherTimer dt = new DispatcherTimer();
+            dt = new DispatcherTimer();
             dt.Interval = new TimeSpan(0, 0, 0, 0, 10000); //10s
             dt.Tick += new EventHandler(dt_Tick);
             dt.Start();
@@ -45,6 +46,7 @@ namespace MortgageCalculatorPro
         {
             String querystring = "";
             base.OnNavigatedTo(e);
+            dt.Start();
             if (NavigationContext.QueryString.TryGetValue("LoanAmount", out querystring)) dLoanAmount = Convert.ToDouble(querystring);
             if (NavigationContext.QueryString.TryGetValue("InterestRate", out querystring)) dIntRate = Convert.ToDouble(querystring);
             if (NavigationContext.QueryString.TryGetValue("LoanTerm", out querystring)) iLoanterm = Convert.ToInt32(querystring);
@@ -62,6 +64,12 @@ namespace MortgageCalculatorPro
             myData.AddPaymentType("Property Tax", dTotalEstateTax);
             myData.AddPaymentType("Interest", dTotalInterest);
             myData.AddPaymentType("Principle", dLoanAmount);
+        }
+
+        protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
+        {
+            base.OnNavigatedFrom(e);
+            dt.Stop();
         }
 
         private void btnMonthlyVs_Click(object sender, RoutedEventArgs e)

@@ -186,7 +186,7 @@ namespace MortgageCalculatorPro
 
                     if(dRemainingBalance <= 0)
                     {
-                        iXpayments = i;
+                        iXpayments = i + 1;
                         break;
                     }
                 }
@@ -195,7 +195,7 @@ namespace MortgageCalculatorPro
                 txtTotalPMI.Text = "$" + (iPMIDropped * dPMIPayment).ToString("N");
                 txtExtra.Text = dExtraPayment.ToString("N");
                 tbPayOffDate.Text = "Early PayOff Date";
-                txtPayOffDate.Text = dtStartDate.AddMonths(iXpayments).ToString("MMM, yyyy");
+                txtPayOffDate.Text = dtStartDate.AddMonths(iXpayments - 1).ToString("MMM, yyyy");
                 txtIntSavings.Text = (iTotalInterest - iTotalInterestE).ToString("N");
                 txtTotalInterest.Text = "$" + (iTotalInterestE).ToString("N");
                 tbTerm.Text = "Total of " + (iXpayments).ToString() + " Payments";

@@ -36,6 +36,8 @@ namespace MortgageCalculatorPro
             int numMonths = Convert.ToInt32(txtLoanTerm.Text) * 12;
             double monthlyRealEstateTax = (Convert.ToDouble(txtHomeVal.Text) * (Convert.ToDouble(txtRealEstate.Text) / 100.0)) / 12;
             payment = Convert.ToDouble(txtLoanAmt.Text) * ((intRate * Math.Pow(1 + intRate, numMonths)) / (Math.Pow(1 + intRate, numMonths) - 1));
+            if (intRate == 0)
+                payment = Convert.ToDouble(txtLoanAmt.Text) / numMonths;
             double PMIpayment = (Convert.ToDouble(txtLoanAmt.Text) * (Convert.ToDouble(txtPMI.Text) / 100.0)) / 12;
             txtResult.Text = " Your monthly payments are $" + ((payment + monthlyRealEstateTax + PMIpayment).ToString("####0.00")) + "\n The monthy payment number includes\n Real estate taxes : $" + monthlyRealEstateTax.ToString("####0.00") + "\n PMI payment : $" + PMIpayment.ToString("####0.00");
         }
@@ -157,6 +159,11 @@ namespace MortgageCalculatorPro
                 txtError.Text = "Error: Please correct Loan Term value";
                 return;
             }
+            if (Convert.ToInt32(txtLoanTerm.Text) < 1)
+            {
+                txtError.Text = "Error: Please correct Loan Term value";
+                return;
+            }
 
             String val;
             double dval = Convert.ToDouble(txtHomeVal.Text);
@@ -230,6 +237,8 @@ namespace MortgageCalculatorPro
             numMonths = Convert.ToInt32(txtLoanTerm.Text) * 12;
             monthlyRealEstateTax = (Convert.ToDouble(txtHomeVal.Text) * (Convert.ToDouble(txtRealEstate.Text) / 100.0)) / 12;
             payment = Convert.ToDouble(txtLoanAmt.Text) * ((intRate * Math.Pow(1 + intRate, numMonths)) / (Math.Pow(1 + intRate, numMonths) - 1));
+            if (intRate == 0)
+                payment = Convert.ToDouble(txtLoanAmt.Text) / numMonths;
             dPMIpayment = (Convert.ToDouble(txtLoanAmt.Text) * (Convert.ToDouble(txtPMI.Text) / 100.0)) / 12;
             txtResult.Text = " Your monthly payments are : \n The monthy payment number includes\n Real estate taxes : \n PMI payment : ";
             txtResult1.Text = "$" + ((payment + monthlyRealEstateTax + dPMIpayment).ToString("####0.00"));
@@ -320,7 +329,7 @@ namespace MortgageCalculatorPro
 
         private void dpLoanStart_ValueChanged(object sender, DateTimeValueChangedEventArgs e)
         {
-            if (!this.dpLoanStart.ValueString.Equals(DateTime.Now.AddMonths(1).ToShortDateString()))
+            if (!this.dpLoanStart.ValueString.Equals(this.txtLoanStart.Text))
             {
                 if (this.dpLoanStart.ValueString.ToLower().Equals("error"))
                 {

@@ -51,7 +51,7 @@ namespace MortgageCalculatorPro
 
             try
             {
-                string[] parts = txtRent.Text.Split('.');
+                string[] parts = txtRent.Text.Split(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0]);
                 string text = parts[0];
                 double result = Convert.ToDouble(text);
                 text = result.ToString("N");
@@ -64,7 +64,7 @@ namespace MortgageCalculatorPro
             }
             try
             {
-                string[] parts = txtRentInsurance.Text.Split('.');
+                string[] parts = txtRentInsurance.Text.Split(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0]);
                 string text = parts[0];
                 double result = Convert.ToDouble(text);
                 text = result.ToString("N");
@@ -95,7 +95,7 @@ namespace MortgageCalculatorPro
             }
             try
             {
-                string[] parts = txtHousePrice.Text.Split('.');
+                string[] parts = txtHousePrice.Text.Split(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0]);
                 string text = parts[0];
                 double result = Convert.ToDouble(text);
                 text = result.ToString("N");
@@ -108,7 +108,7 @@ namespace MortgageCalculatorPro
             }
             try
             {
-                string[] parts = txtDownPayment.Text.Split('.');
+                string[] parts = txtDownPayment.Text.Split(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0]);
                 string text = parts[0];
                 double result = Convert.ToDouble(text);
                 text = result.ToString("N");
@@ -121,7 +121,7 @@ namespace MortgageCalculatorPro
             }
             try
             {
-                string[] parts = txtHomeInsurance.Text.Split('.');
+                string[] parts = txtHomeInsurance.Text.Split(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0]);
                 string text = parts[0];
                 double result = Convert.ToDouble(text);
                 text = result.ToString("N");
@@ -134,7 +134,7 @@ namespace MortgageCalculatorPro
             }
             try
             {
-                string[] parts = txtAnnualMaintenance.Text.Split('.');
+                string[] parts = txtAnnualMaintenance.Text.Split(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0]);
                 string text = parts[0];
                 double result = Convert.ToDouble(text);
                 text = result.ToString("N");
@@ -166,7 +166,7 @@ namespace MortgageCalculatorPro
 
             try
             {
-                string[] parts = txtNumYears.Text.Split('.');
+                string[] parts = txtNumYears.Text.Split(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0]);
                 string text = parts[0];
                 double result = Convert.ToDouble(text);
                 text = result.ToString("N");

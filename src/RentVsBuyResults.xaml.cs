@@ -108,6 +108,8 @@ namespace MortgageCalculatorPro
             TotalPropertyTax = NumOfYears * HomeValue * PropertyTaxRate / 100;
         // Calculate the mortgage payment of if in duration for Mortgage Term
             MortgagePayment = ((HomeValue - DownPayment) * (MonthlyInterest * Math.Pow((1 + MonthlyInterest), NumOfMonths)) / (Math.Pow((1 + MonthlyInterest), NumOfMonths) - 1));
+            if (MonthlyInterest == 0)
+                MortgagePayment = (HomeValue - DownPayment) / NumOfMonths;
             
             string temp = " + " + TotalPropertyTax.ToString("N");
             tbPropertyTax.Text = temp.Substring(0, (temp.Length - 3));

@@ -200,6 +200,11 @@ namespace System.Windows.Threading
                 dispatcher.timers.Add(this);
         }
 
+        public void Stop()
+        {
+            dispatcher.timers.Remove(this);
+        }
+
         internal void OnTick()
         {
             Tick?.Invoke(this, EventArgs.Empty);

@@ -44,14 +44,27 @@ namespace MortgageCalculatorPro.Tests
         }
 
         [Fact]
-        public void EmptyOrDecimalLoanTermIsAnErrorAndCalculateWaits()
+        public void EmptyDecimalOrZeroLoanTermIsAnErrorAndCalculateWaits()
         {
             Hands.Type("txtLoanTerm", "");
             Assert.Equal("Error: Please correct Loan Term value", Text("txtError"));
+            Hands.Type("txtLoanTerm", "0");
+            Hands.Tap("btnCal");
+            Assert.Equal("Error: Please correct Loan Term value", Text("txtError"));
+            Assert.Equal("", Text("txtResult"));
             Hands.Type("txtLoanTerm", "15.5");
             Hands.Tap("btnCal");
             Assert.Equal("Error: Please correct Loan Term value", Text("txtError"));
             Assert.Equal("", Text("txtResult"));
+        }
+
+        [Fact]
+        public void ZeroInterestRateSharesTheLoanEvenly()
+        {
+            Hands.Type("txtIntRate", "0");
+            Assert.Equal("$979.17", Text("txtResult1"));
+            Hands.Tap("btnCal");
+            Assert.StartsWith(" Your monthly payments are $979.17", Text("txtResult"));
         }
 
         [Theory]
@@ -107,7 +120,7 @@ namespace MortgageCalculatorPro.Tests
             Hands.Type("txtExtra", "200");
             Hands.Tap("btnDetails");
             Assert.Equal("Early PayOff Date", Text("tbPayOffDate"));
-            Assert.Equal("Total of 269 Payments", Text("tbTerm"));
+            Assert.Equal("Total of 270 Payments", Text("tbTerm"));
             Assert.Equal("Aug, 2049", Text("txtPayOffDate"));
             Assert.Contains("TextBlock txtIntSavings: " + Text("txtIntSavings"), Hands.Show());
         }
@@ -130,6 +143,13 @@ namespace MortgageCalculatorPro.Tests
             Hands.Back();
             payments = (PaymentOverMortgagePeriod)Hands.Page.Resources["MortgagePayment"];
             Assert.Equal(new[] { "Property Tax", "Interest", "Principle" }, payments.Select(p => p.Key));
+            Hands.Wait(10);
+            UIElement chart = Find<UIElement>("myChart");
+            Assert.Equal(Visibility.Visible, chart.Visibility);
+
+            Hands.Back();
+            Hands.Wait(10);
+            Assert.Equal(Visibility.Visible, chart.Visibility);
         }
 
         [Fact]
@@ -179,6 +199,8 @@ namespace MortgageCalculatorPro.Tests
         public void TypedValuesComeBackOnTheNextVisitAndAfterARestart()
         {
             Hands.Type("txtLoanAmt", "200000");
+            Hands.Pick("dpLoanStart", new DateTime(2030, 1, 1));
+            Hands.Pick("dpLoanStart", DateTime.Now.AddMonths(1));
             Hands.Back();
             Hands.Tap("btnFixed");
             Assert.Equal("200,000", Text("txtLoanAmt"));

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using PhoneHost;
@@ -21,6 +22,10 @@ namespace MortgageCalculatorPro.Tests
             Assert.Equal("$314,133.18", Text("txtLoanAmtC"));
             Assert.Equal("$354,133.18", Text("txtHomeValC"));
             Assert.Contains("TextBlock txtHomeValA: $", Hands.Show());
+
+            Hands.Type("txtIntRate", "0");
+            Hands.Tap("btnCalculate");
+            Assert.Equal("$573,000.00", Text("txtLoanAmtC"));
         }
 
         [Theory]
@@ -85,6 +90,24 @@ namespace MortgageCalculatorPro.Tests
             Hands.Type("txtRent", "900");
             Hands.Tap("btnDetails");
             Assert.StartsWith("You would save $8,136 by renting", Text("tbResult"));
+
+            Hands.Back();
+            Hands.Type("txtLoanIntRate", "0");
+            Hands.Tap("btnDetails");
+            Assert.Equal("    46,666", Text("tbMortgage"));
+            Assert.StartsWith("You would save $15,228 by buying", Text("tbResult"));
+        }
+
+        [Fact]
+        public void RentVsBuyKeepsThousandsWhereThePointGroupsThem()
+        {
+            Hands.Tap("btnRentBuy");
+            CultureInfo region = new CultureInfo("de-DE");
+            region.NumberFormat.NumberDecimalDigits = 2;
+            CultureInfo.CurrentCulture = region;
+            Hands.Type("txtRent", "1200");
+            Hands.Type("txtNumYears", "6");
+            Assert.Equal("1.200", Text("txtRent"));
         }
 
         [Fact]
