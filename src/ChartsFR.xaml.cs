@@ -25,7 +25,6 @@ namespace MortgageCalculatorPro
             dt = new DispatcherTimer();
             dt.Interval = new TimeSpan(0, 0, 0, 0, 10000); //10s
             dt.Tick += new EventHandler(dt_Tick);
-            dt.Start();
         }
 
         private void dt_Tick(object sender, EventArgs e) //callback
